@@ -179,10 +179,11 @@ namespace UpdatePowerWebProfiles {
             }
             // Assigning a known name here can select that item and raise
             // cbSetting_SelectedIndexChanged, which refills cbValue and resets it to its first
-            // item. The saved value is therefore restored on the next line, after this one, or it
-            // would be overwritten.
+            // item, and that item is stored under Value. The saved value is therefore read before
+            // the setting is assigned, and restored after it.
+            string value = (string)Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\Teldavio\\AutoManager Meridian\\Tools\\UpdatePowerWebProfiles", "Value", "");
             cbSetting.Text = (string)Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\Teldavio\\AutoManager Meridian\\Tools\\UpdatePowerWebProfiles", "Setting", "");
-            cbValue.Text = (string)Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\Teldavio\\AutoManager Meridian\\Tools\\UpdatePowerWebProfiles", "Value", "");
+            cbValue.Text = value;
             // Registry.GetValue returns null when the key itself does not exist yet, and the
             // default only applies when the key exists but lacks the value. Either way the Text
             // may end up empty, which the next line handles.
@@ -199,6 +200,7 @@ namespace UpdatePowerWebProfiles {
         private void cbSetting_SelectedIndexChanged(object sender, EventArgs e) {
             var setting = getSetting(cbSetting.Text);
             txtDescription.Text = setting.Description;
+            txtValueDescription.Text = "";
             Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\Teldavio\\AutoManager Meridian\\Tools\\UpdatePowerWebProfiles", "Setting", cbSetting.Text);
 
             cbValue.Items.Clear();
