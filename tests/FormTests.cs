@@ -2,7 +2,6 @@
 
 namespace UpdatePowerWebProfiles.Tests {
     using System;
-    using System.IO;
     using System.Linq;
     using System.Windows.Forms;
     using Microsoft.Win32;
