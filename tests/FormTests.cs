@@ -78,22 +78,19 @@ namespace UpdatePowerWebProfiles.Tests {
         }
 
         // Answers Mono's folder dialog once it is open: selects its first node (the Desktop
-        // folder) when asked to, then presses the named button.
-        static Timer answerFolderDialog(string button, bool selectNode) {
+        // folder), then presses the named button.
+        static void answerFolderDialog(string button) {
             var timer = new Timer { Interval = 200 };
             timer.Tick += (sender, e) => {
                 var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Browse For Folder");
                 if (dialog == null) return;
                 timer.Stop();
                 var controls = dialog.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>().Concat(new[] { c })).ToList();
-                if (selectNode) {
-                    var tree = controls.OfType<TreeView>().First();
-                    tree.SelectedNode = tree.Nodes[0];
-                }
+                var tree = controls.OfType<TreeView>().First();
+                tree.SelectedNode = tree.Nodes[0];
                 controls.OfType<Button>().First(b => b.Text == button).PerformClick();
             };
             timer.Start();
-            return timer;
         }
 
         [Fact]
@@ -102,12 +99,12 @@ namespace UpdatePowerWebProfiles.Tests {
             using (var form = open()) {
                 var txtProfilesFolder = control<TextBox>(form, "txtProfilesFolder");
                 var btnSelectFolder = control<Button>(form, "btnSelectFolder");
-                answerFolderDialog("Cancel", true);
+                answerFolderDialog("Cancel");
                 btnSelectFolder.PerformClick();
                 Assert.Equal("/tmp/before", txtProfilesFolder.Text);
                 Assert.Equal("/tmp/before", stored("ProfilesPath"));
 
-                answerFolderDialog("OK", true);
+                answerFolderDialog("OK");
                 btnSelectFolder.PerformClick();
                 Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), txtProfilesFolder.Text);
                 Assert.Equal(txtProfilesFolder.Text, stored("ProfilesPath"));
