@@ -241,15 +241,20 @@ namespace UpdatePowerWebProfiles {
         /// checks that the value is one of the listed ones.
         /// </summary>
         private void btnApply_Click(object sender, EventArgs e) {
-            // Get list of profile (*.prf) files.
-            string[] profiles = Directory.GetFiles(txtProfilesFolder.Text, "*.prf");
+            try {
+                // Get list of profile (*.prf) files.
+                string[] profiles = Directory.GetFiles(txtProfilesFolder.Text, "*.prf");
 
-            foreach (var profile in profiles) {
-                // Update prf with setting/value
-                var prf = new IniFile(profile);
-                // The text boxes are read on every pass, so all files get the same pair. A failure
-                // on one file stops the loop, leaving the earlier files already changed.
-                prf.Write(cbSetting.Text, cbValue.Text, "");
+                foreach (var profile in profiles) {
+                    // Update prf with setting/value
+                    var prf = new IniFile(profile);
+                    // The text boxes are read on every pass, so all files get the same pair. A
+                    // failure on one file stops the loop, leaving the earlier files already changed.
+                    prf.Write(cbSetting.Text, cbValue.Text, "");
+                }
+            } catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException || ex is ArgumentException) {
+                // An empty or missing folder, or a file that can't be written, is reported.
+                MessageBox.Show(ex.Message, Text);
             }
         }
 

@@ -33,6 +33,14 @@ namespace UpdatePowerWebProfiles.Tests {
             Assert.Equal(new[] { "Datalist=1", "EnableCopyPaste=0", "ViewPanel=0" }, File.ReadAllLines(Path.Combine(folder, "a.prf")));
             Assert.Equal(new[] { "Datalist=1", "EnableCopyPaste=0", "[Other]", "ViewPanel=0" }, File.ReadAllLines(Path.Combine(folder, "b.prf")));
             Assert.Equal("EnableCopyPaste=1\n", File.ReadAllText(Path.Combine(folder, "c.txt")));
+
+            // A missing folder is reported in a message box, not thrown out of the click handler.
+            using (var form = new frmMain()) {
+                form.Show();
+                form.Controls["txtProfilesFolder"].Text = Path.Combine(folder, "missing");
+                FormTests.answerDialog("OK");
+                ((Button)form.Controls["btnApply"]).PerformClick();
+            }
         }
 
         [Fact]

@@ -77,17 +77,18 @@ namespace UpdatePowerWebProfiles.Tests {
             }
         }
 
-        // Answers Mono's folder dialog once it is open: selects its first node (the Desktop
-        // folder), then presses the named button.
-        static void answerFolderDialog(string button) {
+        // Answers Mono's modal dialog (a folder dialog or a message box) once it is open: selects
+        // the first node of its tree, if it has one (the Desktop folder), then presses the named button.
+        internal static void answerDialog(string button) {
             var timer = new Timer { Interval = 200 };
             timer.Tick += (sender, e) => {
-                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Browse For Folder");
+                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
                 if (dialog == null) return;
                 timer.Stop();
                 var controls = dialog.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>().Concat(new[] { c })).ToList();
-                var tree = controls.OfType<TreeView>().First();
-                tree.SelectedNode = tree.Nodes[0];
+                foreach (var tree in controls.OfType<TreeView>()) {
+                    tree.SelectedNode = tree.Nodes[0];
+                }
                 controls.OfType<Button>().First(b => b.Text == button).PerformClick();
             };
             timer.Start();
@@ -99,12 +100,12 @@ namespace UpdatePowerWebProfiles.Tests {
             using (var form = open()) {
                 var txtProfilesFolder = control<TextBox>(form, "txtProfilesFolder");
                 var btnSelectFolder = control<Button>(form, "btnSelectFolder");
-                answerFolderDialog("Cancel");
+                answerDialog("Cancel");
                 btnSelectFolder.PerformClick();
                 Assert.Equal("/tmp/before", txtProfilesFolder.Text);
                 Assert.Equal("/tmp/before", stored("ProfilesPath"));
 
-                answerFolderDialog("OK");
+                answerDialog("OK");
                 btnSelectFolder.PerformClick();
                 Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), txtProfilesFolder.Text);
                 Assert.Equal(txtProfilesFolder.Text, stored("ProfilesPath"));
